@@ -1,0 +1,7 @@
+using System.Runtime.CompilerServices;
+namespace DeepL.Models.SavedTranslations
+{
+    internal class AssemblyInfo
+    {
+    }
+}
