@@ -124,7 +124,7 @@ namespace DeepL.Models.SavedTranslations
         {
             var stored = new StorageFile
             {
-                SavedTranslations = SavedTranslations.ToList(),
+                SavedTranslations = SavedTranslations,
                 WindowLeft = WindowLeft,
                 WindowTop = WindowTop,
                 WindowWidth = WindowWidth,
@@ -150,7 +150,7 @@ namespace DeepL.Models.SavedTranslations
         /// </summary>
         private sealed class StorageFile
         {
-            public List<SavedTranslation> SavedTranslations { get; set; } = new List<SavedTranslation>();
+            public IList<SavedTranslation> SavedTranslations { get; set; } = new List<SavedTranslation>();
             public double? WindowLeft { get; set; }
             public double? WindowTop { get; set; }
             public double? WindowWidth { get; set; }
